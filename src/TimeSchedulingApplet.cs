@@ -186,9 +186,9 @@ namespace Welririx.Resources
                     {
                         int nTimeScheduleKey = Converter.CastToInt(objKey);
                         SaveStateValue(m_TimeScheduleKey, nTimeScheduleKey);
-                        // Keys of 1 or less are treated as a new schedule: nothing is loaded and
+                        // Keys of 0 or less are treated as a new schedule: nothing is loaded and
                         // the defaults below are applied.
-                        if (nTimeScheduleKey > 1)
+                        if (nTimeScheduleKey > 0)
                         {
                             _ItimeSchedule.TimeScheduleKey = nTimeScheduleKey;
                             _res = _ItimeSchedule.LoadByKey();
@@ -780,9 +780,7 @@ namespace Welririx.Resources
             Result _res = Result.Success;
             bool repeatTask = (bool)GetControlValueContaining("cbRepeatTask");
             _res += this.Page.AddCommand(new CmdSetControlAttribute(ControlDecorator + "ebSkipTime", "Required", repeatTask));
-            // This changes the RangeMin of ebSkipDays, not of ebSkipTime, even though the repeat
-            // checkbox drives it.
-            _res += this.Page.AddCommand(new CmdSetControlAttribute(ControlDecorator + "ebSkipDays", "RangeMin", repeatTask ? "1" : "0"));
+            _res += this.Page.AddCommand(new CmdSetControlAttribute(ControlDecorator + "ebSkipTime", "RangeMin", repeatTask ? "1" : "0"));
             return (_res);
         }
         /// <summary>
