@@ -44,6 +44,7 @@ http {
 }
 CONF
   trap stop EXIT
+  trap 'exit 130' INT TERM
   fastcgi-mono-server4 /applications=/:"$site"/ /socket=tcp:127.0.0.1:"$fcgi" > "$run/fastcgi.log" 2>&1 &
   pids+=($!)
   nginx -c "$run/nginx.conf"
