@@ -2,6 +2,7 @@
 // in a container of the host page and binds their controls to its components.
 using System;
 using System.Collections;
+using System.Linq;
 using System.Reflection;
 using System.Security.Principal;
 using System.Web.UI;
@@ -220,12 +221,7 @@ namespace Welririx.UI.Web
 
         public Control FindControl(string sID)
         {
-            foreach (Control control in AppletPage.Descendants(m_Page))
-            {
-                if (control.ID == sID)
-                    return (control);
-            }
-            return (null);
+            return (AppletPage.Descendants(m_Page).FirstOrDefault(control => control.ID == sID));
         }
 
         public object GetControlValue(string sName)
@@ -249,12 +245,7 @@ namespace Welririx.UI.Web
 
         private IValueControl FindValueControlContaining(string sPart)
         {
-            foreach (Control control in AppletPage.Descendants(m_Page))
-            {
-                if (control is IValueControl && control.ClientID.Contains(sPart))
-                    return ((IValueControl)control);
-            }
-            return (null);
+            return ((IValueControl)AppletPage.Descendants(m_Page).FirstOrDefault(control => control is IValueControl && control.ClientID.Contains(sPart)));
         }
 
         internal void Attach(AppletPage page)

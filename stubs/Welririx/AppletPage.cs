@@ -2,6 +2,7 @@
 // keeps them in the session, re-creates their views on postback and carries out commands.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Web;
 using System.Web.UI;
@@ -118,14 +119,9 @@ namespace Welririx.UI.Web
 
         public Result AddCommand(ControlCommand cmd)
         {
-            foreach (Control control in Descendants(this))
-            {
-                if (control.ClientID == cmd.ClientID)
-                {
-                    cmd.Execute(control);
-                    break;
-                }
-            }
+            Control control = Descendants(this).FirstOrDefault(target => target.ClientID == cmd.ClientID);
+            if (control != null)
+                cmd.Execute(control);
             return (Result.Success);
         }
 
@@ -136,12 +132,7 @@ namespace Welririx.UI.Web
 
         internal UserControlContainer FindContainer(string sID)
         {
-            foreach (Control control in Descendants(this))
-            {
-                if (control is UserControlContainer && (control.ID == sID || control.ClientID == sID))
-                    return ((UserControlContainer)control);
-            }
-            return (null);
+            return (Descendants(this).OfType<UserControlContainer>().FirstOrDefault(ucc => ucc.ID == sID || ucc.ClientID == sID));
         }
 
         /// <summary>
