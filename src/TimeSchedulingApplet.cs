@@ -669,10 +669,11 @@ namespace Welririx.Resources
                         nRepeatHoursBetweenRuns = (int)oRepeatHoursBetweenRuns;
                 }
 
-                // A zero or absent interval clears every repeat field, whatever the checkbox
-                // shows.
-                if (nRepeatHoursBetweenRuns == 0)
+                // A zero or absent interval, or an unchecked repeat box, clears every repeat
+                // field.
+                if (nRepeatHoursBetweenRuns == 0 || !(bool)GetControlValueContaining("cbRepeatTask"))
                 {
+                    itimschedule.TaskRepeat = "N";
                     itimschedule.RepeatHours = 0;
                     itimschedule.RepeatMinutes = 0;
                     itimschedule.RepeatUntilTime = Welririx.Core.Business.NullDefault.DateTimeDefault;

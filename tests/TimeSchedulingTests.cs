@@ -262,7 +262,7 @@ namespace Welririx.Resources.Tests
         }
 
         [Fact]
-        public void AZeroIntervalClearsTheRepeat()
+        public void AZeroIntervalOrAnUncheckedBoxClearsTheRepeat()
         {
             int nKey = SaveWeekly();
             Browser.Open("?key=" + nKey).Set("ebSkipTime", "0").Ok();
@@ -270,6 +270,12 @@ namespace Welririx.Resources.Tests
             Assert.Equal("", b.Value("ebSkipTime"));
             Assert.False(b.Checked("rbDuration"));
             Assert.Equal("", b.Value("ebDurationHours"));
+            Assert.False(b.Checked("cbRepeatTask"));
+            nKey = SaveWeekly();
+            Browser.Open("?key=" + nKey).Click("cbRepeatTask").Ok();
+            b = Browser.Open("?key=" + nKey);
+            Assert.False(b.Checked("cbRepeatTask"));
+            Assert.Equal("", b.Value("ebSkipTime"));
         }
 
         [Fact]
