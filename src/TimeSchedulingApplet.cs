@@ -34,8 +34,8 @@ namespace Welririx.Resources
         private const int m_Sunday = 1;
         private const int m_Monday = 2;
         private const int m_Tuesday = 4;
-        private const int m_Thursday = 8;
-        private const int m_THURSDAY = 16;
+        private const int m_Wednesday = 8;
+        private const int m_Thursday = 16;
         private const int m_Friday = 32;
         private const int m_Saturday = 64;
         private const int m_ExcludeFirst = 1;
@@ -522,11 +522,11 @@ namespace Welririx.Resources
                             // gives 4 and "7" gives 64. Any other value leaves the flags at 0.
                             switch (sDaysOfWeek)
                             {
-                                case "1": { nDayFlags = 1; break; }
-                                case "2": { nDayFlags = 2; break; }
-                                case "3": { nDayFlags = 4; break; }
-                                case "4": { nDayFlags = 8; break; }
-                                case "5": { nDayFlags = 16; break; }
+                                case "1": { nDayFlags = m_Sunday; break; }
+                                case "2": { nDayFlags = m_Monday; break; }
+                                case "3": { nDayFlags = m_Tuesday; break; }
+                                case "4": { nDayFlags = m_Wednesday; break; }
+                                case "5": { nDayFlags = m_Thursday; break; }
                                 case "6": { nDayFlags = m_Friday; break; }
                                 case "7": { nDayFlags = m_Saturday; break; }
                             }
@@ -858,13 +858,13 @@ namespace Welririx.Resources
                 // gives "5".
                 switch (nDayOfWeekFlags)
                 {
-                    case 1: { this.Page.AddCommand(new CmdSetControlValue(this.ControlDecorator + "ddbDayOfWeek3", "1")); break; }
-                    case 2: { this.Page.AddCommand(new CmdSetControlValue(this.ControlDecorator + "ddbDayOfWeek3", "2")); break; }
-                    case 4: { this.Page.AddCommand(new CmdSetControlValue(this.ControlDecorator + "ddbDayOfWeek3", "3")); break; }
-                    case 8: { this.Page.AddCommand(new CmdSetControlValue(this.ControlDecorator + "ddbDayOfWeek3", "4")); break; }
-                    case 16: { this.Page.AddCommand(new CmdSetControlValue(this.ControlDecorator + "ddbDayOfWeek3", "5")); break; }
-                    case 32: { this.Page.AddCommand(new CmdSetControlValue(this.ControlDecorator + "ddbDayOfWeek3", "6")); break; }
-                    case 64: { this.Page.AddCommand(new CmdSetControlValue(this.ControlDecorator + "ddbDayOfWeek3", "7")); break; }
+                    case m_Sunday: { this.Page.AddCommand(new CmdSetControlValue(this.ControlDecorator + "ddbDayOfWeek3", "1")); break; }
+                    case m_Monday: { this.Page.AddCommand(new CmdSetControlValue(this.ControlDecorator + "ddbDayOfWeek3", "2")); break; }
+                    case m_Tuesday: { this.Page.AddCommand(new CmdSetControlValue(this.ControlDecorator + "ddbDayOfWeek3", "3")); break; }
+                    case m_Wednesday: { this.Page.AddCommand(new CmdSetControlValue(this.ControlDecorator + "ddbDayOfWeek3", "4")); break; }
+                    case m_Thursday: { this.Page.AddCommand(new CmdSetControlValue(this.ControlDecorator + "ddbDayOfWeek3", "5")); break; }
+                    case m_Friday: { this.Page.AddCommand(new CmdSetControlValue(this.ControlDecorator + "ddbDayOfWeek3", "6")); break; }
+                    case m_Saturday: { this.Page.AddCommand(new CmdSetControlValue(this.ControlDecorator + "ddbDayOfWeek3", "7")); break; }
                     default: { this.Page.AddCommand(new CmdSetControlValue(this.ControlDecorator + "ddbDayOfWeek3", "1")); break; }
                 }
 
@@ -897,13 +897,13 @@ namespace Welririx.Resources
             DropDownBox ddbDayOfWeek = FindControl("ddbDayOfWeek3") as DropDownBox;
             switch (nDayFlags)
             {
-                case 1: { ddbDayOfWeek.SelectedItem = "1"; break; }
-                case 2: { ddbDayOfWeek.SelectedItem = "2"; break; }
-                case 4: { ddbDayOfWeek.SelectedItem = "3"; break; }
-                case 8: { ddbDayOfWeek.SelectedItem = "4"; break; }
-                case 16: { ddbDayOfWeek.SelectedItem = "5"; break; }
-                case 32: { ddbDayOfWeek.SelectedItem = "6"; break; }
-                case 64: { ddbDayOfWeek.SelectedItem = "7"; break; }
+                case m_Sunday: { ddbDayOfWeek.SelectedItem = "1"; break; }
+                case m_Monday: { ddbDayOfWeek.SelectedItem = "2"; break; }
+                case m_Tuesday: { ddbDayOfWeek.SelectedItem = "3"; break; }
+                case m_Wednesday: { ddbDayOfWeek.SelectedItem = "4"; break; }
+                case m_Thursday: { ddbDayOfWeek.SelectedItem = "5"; break; }
+                case m_Friday: { ddbDayOfWeek.SelectedItem = "6"; break; }
+                case m_Saturday: { ddbDayOfWeek.SelectedItem = "7"; break; }
                 default: { ddbDayOfWeek.SelectedItem = "1"; break; }
             }
 
