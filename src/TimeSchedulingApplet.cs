@@ -77,8 +77,7 @@ namespace Welririx.Resources
             {
                 if (GetStateValue(m_URL) != null)
                 {
-                    string sUrl = (string)GetStateValue(m_URL);
-                    return (sUrl);
+                    return ((string)GetStateValue(m_URL));
                 }
                 else
                     return PagePath + "/ScheduleDaily.ascx";
@@ -147,9 +146,8 @@ namespace Welririx.Resources
         public override Result InitViewEx(object objKey, UserControlContainer ucc)
         {
             Result _res = Result.Success;
-            string sUrl = this.PageUrl;
+            string sUrl;
             string sUserControlContainerID = ucc.ClientID;
-            // The out parameter overwrites sUrl, so the PageUrl value read above is never used.
             _res = CustomInit(objKey, sUserControlContainerID, out sUrl);
             if (_res.IsSuccess)
                 _res = base.InitViewEx(objKey, ucc, sUrl);
@@ -196,11 +194,9 @@ namespace Welririx.Resources
                             // so bNewSchedule stays true.
                             if (_res.IsSuccess && !_res.IsNoDataFound)
                             {
-                                object o = _ItimeSchedule.ScheduleType;
-                                // The enum value of ScheduleType is read through GetHashCode,
-                                // which for an enum yields its underlying integer; InitialLoad and
-                                // the view choice below depend on that number (1 to 7).
-                                int nType = o.GetHashCode();
+                                // InitialLoad and the view choice below depend on the number of
+                                // the schedule type (1 to 7).
+                                int nType = (int)_ItimeSchedule.ScheduleType;
                                 SaveStateValue(m_ScheduleType, nType);
                                 SaveStateValue(m_Preload, true);
                                 // A stored zero day or month is raised to 1 so the drop-down lists
@@ -266,7 +262,6 @@ namespace Welririx.Resources
             {
                 bool bPreload = (bool)GetStateValue(m_Preload);
                 int nScheduleType = Converter.CastToInt(GetStateValue(m_ScheduleType));
-                string sUCCID = (string)GetStateValue(m_UCC_ID);
                 // Preload is cleared first so the stored schedule is copied into the controls only
                 // on the first load after InitViewEx, not again on later loads.
                 if (bPreload && nScheduleType != 0)
@@ -331,8 +326,7 @@ namespace Welririx.Resources
                     // business null default.
                     if (itimschedule.RepeatUntilTime != System.DateTime.MinValue)
                     {
-                        System.DateTime dtCompareToDate = itimschedule.RepeatUntilTime;
-                        if (dtCompareToDate.CompareTo(dtNullDateTime) != 0)
+                        if (itimschedule.RepeatUntilTime.CompareTo(dtNullDateTime) != 0)
                         {
                             rbUntilTime.Checked = true;
                             EditBox ebTime = FindControl("ebTime") as EditBox; ebTime.Text = itimschedule.RepeatUntilTime.ToString();
@@ -440,7 +434,6 @@ namespace Welririx.Resources
             Result _res = Result.Success;
             string sMessage = "";
 
-            bool bDateTime = (bool)GetStateValue(m_ShowDateTime);
             ITimeSchedule itimschedule = (ITimeSchedule)this.CompList.GetByID(m_TimeSchedule);
             if (itimschedule != null)
             {
@@ -448,8 +441,6 @@ namespace Welririx.Resources
                 if (!itimschedule.IsDirty()) return (_res);
 
                 System.DateTime dtNullDateTime = Welririx.Core.Business.NullDefault.DateTimeDefault;
-                System.DateTime dtMinimumDateTime = System.DateTime.Now;
-                System.DateTime dtStartingDate = itimschedule.StartingDate;
                 System.DateTime dtEffectiveDate = itimschedule.EffectiveDate;
                 System.DateTime dtExpireDate = itimschedule.ExpireDate;
                 int nMinDaysInAdvance = itimschedule.MinDaysInAdvance;
@@ -479,7 +470,6 @@ namespace Welririx.Resources
                 {
                     case "Daily":
                         {
-                            int nSkipDays = itimschedule.SkipDays;
                             bool bEveryXDays = (bool)GetControlValue(ControlDecorator + "rbEveryXDays");
                             bool bEveryWeekday = (bool)GetControlValue(ControlDecorator + "rbEveryWeekday");
                             // Each branch zeroes the fields that its schedule type does not use,
@@ -515,7 +505,6 @@ namespace Welririx.Resources
                         }
                     case "Weekly":
                         {
-                            int nSkipWeeks = itimschedule.SkipWeeks;
                             string sDaysOfWeek = GetControlValue(ControlDecorator + "ddbDayOfWeek3") as string;
                             int nDayFlags = 0;
                             // The drop-down holds 1 to 7 and maps to bit 2^(n-1), for example "3"
