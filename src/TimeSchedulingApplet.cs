@@ -364,11 +364,11 @@ namespace Welririx.Resources
                     ebExpiryDate.Enabled = true;
                     ebExpiryDate.Visible = true;
                 }
-                EditBox ebDurationTime = FindControl("ebTime") as EditBox;
-                if (ebDurationTime != null)
+                EditBox ebUntilTime = FindControl("ebTime") as EditBox;
+                if (ebUntilTime != null)
                 {
-                    ebDurationTime.Width = 90;
-                    ebDurationTime.FormatType = EditBox.TextFormats.TimeNull;
+                    ebUntilTime.Width = 90;
+                    ebUntilTime.FormatType = EditBox.TextFormats.TimeNull;
 
                 }
 
@@ -987,7 +987,7 @@ namespace Welririx.Resources
             }
         }
         #endregion
-        #region OccurringMonthlyWeekXofMonthOnDayofWeek
+        #region OccurringMonthlyDayXofMonthEveryYearOnMonth
         public Result OnEveryXMonthYDaySelected()
         {
             Result _res = Result.Success;
